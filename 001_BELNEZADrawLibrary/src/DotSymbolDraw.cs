@@ -571,10 +571,10 @@ namespace BELNEZA.DrawLibrary
                     dc.DrawEllipse(BLACK_PEN, rt);
                     break;
 
-                // Gas takes the bottom quarter and oil the rest.
+                // Oil takes the bottom quarter and gas the rest.
                 case DotSymbol.OilInGas:
-                    dc.FillPie(OIL_BRUSH, rt.X, rt.Y, rt.Width, rt.Height, 135, 270);
-                    dc.FillPie(GAS_BRUSH, rt.X, rt.Y, rt.Width, rt.Height, 45, 90);
+                    dc.FillPie(GAS_BRUSH, rt.X, rt.Y, rt.Width, rt.Height, 135, 270);
+                    dc.FillPie(OIL_BRUSH, rt.X, rt.Y, rt.Width, rt.Height, 45, 90);
                     dc.DrawEllipse(BLACK_PEN, rt);
                     break;
                 // Gas takes the top quarter and oil the rest.
