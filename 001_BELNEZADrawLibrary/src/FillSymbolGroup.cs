@@ -15,6 +15,17 @@ namespace BELNEZA.DrawLibrary
 
         public bool InitByXMLNode(System.Xml.XmlNode elem)
         {
+            this.Name = elem.Attributes["Name"].InnerText;
+            foreach (System.Xml.XmlNode itemElement in elem.ChildNodes)
+            {
+                string keyName = itemElement.Attributes["KeyName"].InnerText;
+                HatchStyle fillSymbol;
+                // Accepts HatchStyle member names or numbers, as DotSymbolGroup does.
+                System.Enum.TryParse<HatchStyle>(itemElement.Attributes["FillSymbol"].InnerText, out fillSymbol);
+                SymbolList.Add(fillSymbol);
+                if (!KeyToColor.ContainsKey(keyName))
+                    this.KeyToColor.Add(keyName, fillSymbol);
+            }
             return true;
         }
     }

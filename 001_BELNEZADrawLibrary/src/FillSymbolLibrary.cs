@@ -31,6 +31,29 @@ namespace BELNEZA.DrawLibrary
 
         public bool Open(string filePath)
         {
+            if (string.IsNullOrEmpty(filePath))
+                return false;
+            if (!System.IO.File.Exists(filePath))
+                return false;
+            System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
+            xmlDoc.XmlResolver = null;
+            System.Xml.XmlElement root = null;
+            try
+            {
+                xmlDoc.Load(filePath);
+                root = xmlDoc.DocumentElement;
+            }
+            catch (System.IO.IOException)
+            {
+                return false;
+            }
+
+            foreach (System.Xml.XmlNode elem in root.ChildNodes)
+            {
+                FillSymbolGroup ptrFillSymbolGroup = new FillSymbolGroup();
+                ptrFillSymbolGroup.InitByXMLNode(elem);
+                m_symbolGroup.Add(ptrFillSymbolGroup);
+            }
             return true;
         }
 
