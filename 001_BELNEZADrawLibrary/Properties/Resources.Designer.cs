@@ -5,12 +5,8 @@ namespace BELNEZA.Rendering.Properties
     /// </summary>
     internal class Resources
     {
-        private static global::System.Resources.ResourceManager resourceMan;
-        private static global::System.Globalization.CultureInfo resourceCulture;
-
-        internal Resources()
-        {
-        }
+        private static global::System.Resources.ResourceManager m_resourceMan;
+        private static global::System.Globalization.CultureInfo m_resourceCulture;
 
         /// <summary>
         /// Returns the cached ResourceManager instance used by this class.
@@ -19,11 +15,11 @@ namespace BELNEZA.Rendering.Properties
         {
             get
             {
-                if (object.ReferenceEquals(resourceMan, null))
+                if (object.ReferenceEquals(m_resourceMan, null))
                 {
-                    resourceMan = new global::System.Resources.ResourceManager("BELNEZA.Rendering.Properties.Resources", typeof(Resources).Assembly);
+                    m_resourceMan = new global::System.Resources.ResourceManager("BELNEZA.Rendering.Properties.Resources", typeof(Resources).Assembly);
                 }
-                return resourceMan;
+                return m_resourceMan;
             }
         }
 
@@ -32,78 +28,78 @@ namespace BELNEZA.Rendering.Properties
         /// </summary>
         internal static global::System.Globalization.CultureInfo Culture
         {
-            get { return resourceCulture; }
-            set { resourceCulture = value; }
+            get { return m_resourceCulture; }
+            set { m_resourceCulture = value; }
         }
 
         internal static System.Drawing.Bitmap 干层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("干层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("干层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 油层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 水层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("水层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("水层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 气层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("气层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("气层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 含油水层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("含油水层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("含油水层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 油水同层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油水同层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油水同层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 含气水层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("含气水层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("含气水层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 气水同层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("气水同层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("气水同层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 油气同层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油气同层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油气同层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 差气层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("差气层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("差气层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 差油层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("差油层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("差油层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 水干层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("水干层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("水干层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 油干层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油干层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("油干层", m_resourceCulture); }
         }
 
         internal static System.Drawing.Bitmap 致密层
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("致密层", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("致密层", m_resourceCulture); }
         }
     }
 }
