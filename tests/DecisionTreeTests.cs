@@ -118,6 +118,9 @@ namespace BELNEZA.Tests
             double result;
             Assert.True(shape.Calculate(Row("A", 3, "B", 2, "C", 1), out result));
             Assert.Equal(4, result, 6);
+            // Twice the spread and a higher mean: the same shape.
+            Assert.True(shape.Calculate(Row("A", 2, "B", 4, "C", 6), out result));
+            Assert.Equal(0, result, 6);
             Assert.False(shape.Calculate(Row("A", 3, "B", 2), out result));
             Assert.Equal(Double.MaxValue, result);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 
@@ -49,16 +50,21 @@ namespace BELNEZA.DecisionTree
                 sum += Math.Pow(t.Value - aveTarget, 2);
             }
             double varTarget = sum / variableMap.Count;//比較目標的方差
+            // Equal input values have no spread to compare, so the result is MaxValue and false.
+            if (varTarget == 0)
+            {
+                return false;
+            }
 
             //开方比
-            double sqrtVar = m_varSample / varTarget;
+            double sqrtVar = Math.Sqrt(m_varSample / varTarget);
 
             Dictionary<string, double> averageVarMap = new Dictionary<string, double>();
             foreach (var p in variableMap)
             {
-                // Each input value is scaled by that ratio and shifted by the difference of the
-                // means.
-                averageVarMap.Add(p.Key, p.Value * sqrtVar + differ); //均值方差化
+                // Each input value is scaled about its own mean by the ratio of the standard
+                // deviations and shifted by the difference of the means.
+                averageVarMap.Add(p.Key, aveTarget + (p.Value - aveTarget) * sqrtVar + differ); //均值方差化
             }
 
             //比较
@@ -104,8 +110,12 @@ namespace BELNEZA.DecisionTree
 
             foreach (var t in constantMap)
             {
-                // Constants that fail to parse count as 0 and still affect the mean.
-                Double.TryParse(t.Value, out val);
+                // Constants are written with a dot as the decimal point; text that does not parse
+                // fails the init.
+                if (!Double.TryParse(t.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
+                {
+                    return false;
+                }
                 m_constantMap.Add(t.Key, val);
                 aveMap += val;
             }
