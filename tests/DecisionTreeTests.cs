@@ -109,6 +109,16 @@ namespace BELNEZA.Tests
             Assert.True(factorSet.Calculate(Row("PHI", 0.15, "A", 1, "B", 2, "C", 3)));
             Assert.Equal(15, factorSet.Factors["Porosity"].CalValue, 6);
             Assert.Equal(0, factorSet.Factors["Shape"].CalValue, 6);
+
+            // The constant t is also part of the variable ht and of sqrt, which stay whole.
+            FactorSet thickness = LoadFactors(Load(@"<Config><FactorSet according_as_data_item='Well'>
+  <Factor name='Thickness' alias='厚度' formatter='sqrt(ht)*t'>
+    <VariableSet><Variable name='ht'>H</Variable></VariableSet>
+    <ConstantSet><Constan name='t'>2</Constan></ConstantSet>
+  </Factor></FactorSet></Config>"));
+            Assert.Equal("sqrt(ht)*2", thickness.Factors["Thickness"].CalFormatter);
+            Assert.True(thickness.Calculate(Row("H", 16)));
+            Assert.Equal(8, thickness.Factors["Thickness"].CalValue, 6);
         }
 
         [Fact]

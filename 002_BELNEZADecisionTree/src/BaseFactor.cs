@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.ComponentModel;
 using BELNEZA.Muparser;
@@ -293,9 +294,9 @@ namespace BELNEZA.DecisionTree
                 }
             }
 
-            // Parser errors are not checked here; whatever mupEval returns becomes CalValue.
+            // A formula the parser cannot evaluate, such as an unknown name, returns false.
             calResult = CalValue = MuparserWraper.mupEval(m_parserPtr);
-            return true;
+            return 0 == MuparserWraper.mupError(m_parserPtr);
         }
 
         /// <summary>
@@ -319,10 +320,8 @@ namespace BELNEZA.DecisionTree
             this.m_calFormatter = this.m_formatter; //初始化公式
             foreach (var p in constantMap)
             {
-                // Plain text replacement in dictionary order. A constant name that is part of
-                // another name or a function also gets replaced. For example, with a=2 and formula
-                // "ab+a" the result is "2b+2".
-                m_calFormatter = m_calFormatter.Replace(p.Key, p.Value);
+                // Only whole names are replaced, so with a=2 the formula "ab+a" becomes "ab+2".
+                m_calFormatter = Regex.Replace(m_calFormatter, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", p.Value);
             }
             return true;
         }

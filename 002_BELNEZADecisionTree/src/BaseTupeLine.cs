@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 
@@ -171,7 +172,7 @@ namespace BELNEZA.DecisionTree
             {
                 // Constants are substituted once at load; factor values are substituted on each
                 // evaluation.
-                m_expressions = m_expressions.Replace(p.Key, p.Value);
+                m_expressions = Regex.Replace(m_expressions, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", p.Value);
             }
             return true;
         }
@@ -191,9 +192,9 @@ namespace BELNEZA.DecisionTree
                 // then fails.
                 if (inputFactors.ContainsKey(p.Value))
                 {
-                    // Plain string replacement in dictionary order, so a placeholder that is part
-                    // of another one corrupts the expression.
-                    expressions = expressions.Replace(p.Key, inputFactors[p.Value].Result);
+                    // Only whole names are replaced, so a placeholder that is part of another name
+                    // leaves that name as it is.
+                    expressions = Regex.Replace(expressions, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", inputFactors[p.Value].Result);
                 }
             }
 

@@ -86,6 +86,13 @@ namespace BELNEZA.Muparser
         public static extern double mupEval(IntPtr a_pParser);
 
         /// <summary>
+        /// 上次计算是否出错
+        /// </summary>
+        /// <param name="a_pParser"></param>
+        [DllImport("muparser.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern Int32 mupError(IntPtr a_pParser);
+
+        /// <summary>
         /// 创建变量
         /// </summary>
         /// <returns></returns>
