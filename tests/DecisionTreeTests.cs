@@ -33,12 +33,15 @@ namespace BELNEZA.Tests
       <RelatingFactor factor_name='P'>Porosity</RelatingFactor>
     </Tupe>
   </Node>
+  <!-- 流体 -->
   <Node name='Pick' type='Node' line_mode='Mulitple'>
     <Tupe condition='max' to_node='Oil'><RelatingConstan name='n'>Porosity</RelatingConstan></Tupe>
+    <!-- 最小 -->
     <Tupe condition='min' to_node='Water'><RelatingConstan name='n'>Porosity</RelatingConstan></Tupe>
     <Tupe condition='min' to_node='Dry'><RelatingConstan name='n'>Shape</RelatingConstan></Tupe>
     <Tupe condition='1 = 1' to_node='Nowhere' />
   </Node>
+  <!-- 结论 -->
   <Node name='Oil' type='EndNode' save_data_item='Result' save_column='Layer' line_mode='Single'>油层</Node>
   <Node name='Water' type='EndNode' save_data_item='Result' save_column='Layer' line_mode='Single'>水层</Node>
   <Node name='Dry' type='EndNode' save_data_item='Result' save_column='Layer' line_mode='Single'>干层</Node>

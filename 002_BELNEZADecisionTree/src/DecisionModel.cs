@@ -70,6 +70,12 @@ namespace BELNEZA.DecisionTree
             m_startNodeName = node.Attributes["start_node"].Value;
             foreach (XmlNode n in node.ChildNodes)
             {
+                // Comments and other children that are not Node are skipped.
+                if (!n.Name.Equals("Node"))
+                {
+                    continue;
+                }
+
                 DecisonNode decisionNode = new DecisonNode();
                 decisionNode.InitByConfig(n);
                 // Node names must be unique; a duplicate name makes Dictionary.Add throw and stops

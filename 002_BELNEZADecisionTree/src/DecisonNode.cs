@@ -84,8 +84,7 @@ namespace BELNEZA.DecisionTree
         /// <returns></returns>
         public bool InitByConfig(XmlNode node)
         {
-            // Returns false for any element not named Node, so the model still adds a node with an
-            // empty name for such a child.
+            // Returns false for any element not named Node.
             if (!node.Name.Equals("Node"))
             {
                 return false;

@@ -43,8 +43,13 @@ namespace BELNEZA.DecisionTree
         {
             foreach (XmlNode tupeNode in node.ChildNodes)
             {
-                // Any child that is not a Tupe stops loading and returns false, keeping the lines
-                // read so far. Comment or text nodes count as such children.
+                // Comments are skipped. Any other child that is not a Tupe stops loading and
+                // returns false, keeping the lines read so far; text nodes count as such children.
+                if (tupeNode.NodeType == XmlNodeType.Comment)
+                {
+                    continue;
+                }
+
                 if (!tupeNode.Name.Equals("Tupe"))
                 {
                     return false;
