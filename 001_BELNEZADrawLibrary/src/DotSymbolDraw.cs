@@ -517,6 +517,7 @@ namespace BELNEZA.DrawLibrary
                     dc.DrawLine(newPen, x - subRadius, y - subRadius, x + subRadius, y - subRadius);
                     dc.DrawLine(newPen, x - radius, y, x + radius, y);
                     dc.DrawLine(newPen, x - subRadius, y + subRadius, x + subRadius, y + subRadius);
+                    newPen.Dispose();
                     break;
                 case DotSymbol.Oil:
                     dc.FillEllipse(OIL_BRUSH, rt);
@@ -909,8 +910,10 @@ namespace BELNEZA.DrawLibrary
         {
 
             // Group 0 is selected first, so a name that matches no group leaves group 0 active and
-            // the method still returns true.
+            // the method still returns true. The group active before is no longer marked active.
+            m_activeGroup.IsActive = false;
             m_activeGroup = m_symbolGroup[0];
+            m_activeGroup.IsActive = true;
             foreach (DotSymbolGroup group in m_symbolGroup)
             {
                 if (group.Name.Equals(name))
