@@ -321,9 +321,21 @@ namespace BELNEZA.DecisionTree
             foreach (var p in constantMap)
             {
                 // Only whole names are replaced, so with a=2 the formula "ab+a" becomes "ab+2".
-                m_calFormatter = Regex.Replace(m_calFormatter, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", p.Value);
+                m_calFormatter = ReplaceName(m_calFormatter, p.Key, p.Value);
             }
             return true;
+        }
+
+        /// <summary>
+        /// 替换表达式中的整个名称
+        /// </summary>
+        /// <param name="text">表达式</param>
+        /// <param name="name">名称</param>
+        /// <param name="value">值</param>
+        /// <returns></returns>
+        internal static string ReplaceName(string text, string name, string value)
+        {
+            return Regex.Replace(text, @"(?<!\w)" + Regex.Escape(name) + @"(?!\w)", value);
         }
 
         /// <summary>

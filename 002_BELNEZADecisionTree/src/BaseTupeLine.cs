@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Xml;
 
 
@@ -172,7 +171,7 @@ namespace BELNEZA.DecisionTree
             {
                 // Constants are substituted once at load; factor values are substituted on each
                 // evaluation.
-                m_expressions = Regex.Replace(m_expressions, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", p.Value);
+                m_expressions = BaseFactor.ReplaceName(m_expressions, p.Key, p.Value);
             }
             return true;
         }
@@ -194,7 +193,7 @@ namespace BELNEZA.DecisionTree
                 {
                     // Only whole names are replaced, so a placeholder that is part of another name
                     // leaves that name as it is.
-                    expressions = Regex.Replace(expressions, @"(?<!\w)" + Regex.Escape(p.Key) + @"(?!\w)", inputFactors[p.Value].Result);
+                    expressions = BaseFactor.ReplaceName(expressions, p.Key, inputFactors[p.Value].Result);
                 }
             }
 
