@@ -592,15 +592,15 @@ namespace BELNEZA.DrawLibrary
                     break;
 
                 case DotSymbol.SimpleArrow:
-                    // The Transform getter returns a copy, so rotating newMatrixx_ does not touch
-                    // origMatrixx_. The original is restored after drawing so later drawing on dc
-                    // is not rotated.
-                    var origMatrixx_ = dc.Transform;
-                    var newMatrixx_ = dc.Transform;
+                    // The Transform getter returns a copy, so rotating newSimpleArrowMatrix does not
+                    // touch origSimpleArrowMatrix. The original is restored after drawing so later
+                    // drawing on dc is not rotated.
+                    var origSimpleArrowMatrix = dc.Transform;
+                    var newSimpleArrowMatrix = dc.Transform;
                     // RotateAt prepends by default, so the rotation acts in the symbol's own
                     // coordinates before any existing transform on dc.
-                    newMatrixx_.RotateAt(angle, new PointF(x, y));
-                    dc.Transform = newMatrixx_;
+                    newSimpleArrowMatrix.RotateAt(angle, new PointF(x, y));
+                    dc.Transform = newSimpleArrowMatrix;
                     PointF[] aptSimpleArrow ={
                                         new PointF(x - radius, y - radius),
                                         new PointF(x - radius, y + radius),
@@ -611,13 +611,13 @@ namespace BELNEZA.DrawLibrary
                     dc.DrawPolygon(drawPen, aptSimpleArrow);
                     dc.FillPolygon(drawBrush, aptSimpleArrow);
                    
-                    dc.Transform = origMatrixx_;
+                    dc.Transform = origSimpleArrowMatrix;
                     break;
                 case DotSymbol.SwallowtailArrow:
-                    var origMatrixx = dc.Transform;
-                    var newMatrixx = dc.Transform;
-                    newMatrixx.RotateAt(angle, new PointF(x, y));
-                    dc.Transform = newMatrixx;
+                    var origSwallowtailMatrix = dc.Transform;
+                    var newSwallowtailMatrix = dc.Transform;
+                    newSwallowtailMatrix.RotateAt(angle, new PointF(x, y));
+                    dc.Transform = newSwallowtailMatrix;
                     // The fourth point at the centre cuts the tail notch. The tip is at (x + r, y)
                     // before rotation.
                     PointF[] aptSwallowtailArrow ={
@@ -628,13 +628,13 @@ namespace BELNEZA.DrawLibrary
                                       };
                     dc.DrawPolygon(drawPen, aptSwallowtailArrow);
                     dc.FillPolygon(drawBrush, aptSwallowtailArrow);
-                    dc.Transform = origMatrixx;
+                    dc.Transform = origSwallowtailMatrix;
                     break;
                 case DotSymbol.OpenArrow:
-                    var  origMatrix = dc.Transform;
-                    var newMatrix = dc.Transform;
-                    newMatrix.RotateAt(angle, new PointF(x, y));
-                    dc.Transform = newMatrix;
+                    var  origOpenArrowMatrix = dc.Transform;
+                    var newOpenArrowMatrix = dc.Transform;
+                    newOpenArrowMatrix.RotateAt(angle, new PointF(x, y));
+                    dc.Transform = newOpenArrowMatrix;
                     PointF[] aptOpenArrow ={
                                         new PointF(x - radius,y- radius),
                                         new PointF(x + radius,y),
@@ -642,7 +642,7 @@ namespace BELNEZA.DrawLibrary
                                       };
                     // An open polyline with no fill, so drawBrush is not used for this symbol.
                     dc.DrawLines(drawPen, aptOpenArrow);
-                    dc.Transform = origMatrix;
+                    dc.Transform = origOpenArrowMatrix;
                     break;
                 case DotSymbol.SO_Desiccate:
                     // Each picture is stretched to the 2r box whatever its pixel size.
