@@ -717,22 +717,22 @@ namespace BELNEZA.DrawLibrary
              // is 360/(2·angleCnt).
              angleCnt *= 2;
              drawPnt = new PointF [angleCnt];
-             double BaseAngle = 90.0;
-            double param2 = 360.0 / angleCnt;
-            for (int iloop_ = 0; iloop_ < angleCnt; iloop_ += 2)
+             double baseAngle = 90.0;
+            double stepAngle = 360.0 / angleCnt;
+            for (int i = 0; i < angleCnt; i += 2)
             {
                 // Subtracting cos and sin at 90° puts vertex 0 at (centreX, centreY - radius), the
                 // top.
-                drawPnt[iloop_].X = (float)(centerPntX - radius * (Math.Cos((BaseAngle + (iloop_) * param2) * Math.PI / 180)));
-                drawPnt[iloop_].Y = (float)(centerPntY - radius * (Math.Sin((BaseAngle + (iloop_) * param2) * Math.PI / 180)));
+                drawPnt[i].X = (float)(centerPntX - radius * (Math.Cos((baseAngle + i * stepAngle) * Math.PI / 180)));
+                drawPnt[i].Y = (float)(centerPntY - radius * (Math.Sin((baseAngle + i * stepAngle) * Math.PI / 180)));
             }
             // Example: 5 tips, radius 7, scale 40 gives a 36° step and a notch radius of
             // 7·0.809·0.6 ≈ 3.40. A scale of 100 pulls every notch to the centre.
-            double meignRadius = radius * Math.Cos(param2 * Math.PI / 180) * (1.0 - scale / 100.0);
-            for (int iloop_ = 1; iloop_ < angleCnt; iloop_ += 2)
+            double notchRadius = radius * Math.Cos(stepAngle * Math.PI / 180) * (1.0 - scale / 100.0);
+            for (int i = 1; i < angleCnt; i += 2)
             {
-                drawPnt[iloop_].X = (float)(centerPntX - meignRadius * (Math.Cos((BaseAngle + (iloop_) * param2) * Math.PI / 180)));
-                drawPnt[iloop_].Y = (float)(centerPntY - meignRadius * (Math.Sin((BaseAngle + (iloop_) * param2) * Math.PI / 180)));
+                drawPnt[i].X = (float)(centerPntX - notchRadius * (Math.Cos((baseAngle + i * stepAngle) * Math.PI / 180)));
+                drawPnt[i].Y = (float)(centerPntY - notchRadius * (Math.Sin((baseAngle + i * stepAngle) * Math.PI / 180)));
             }
             return true;
         }
