@@ -435,20 +435,20 @@ namespace BELNEZA.DrawLibrary
                 case DotSymbol.Plus://加号
                     // The bar half-width is rounded up to a whole pixel. Example: radius 5 gives
                     // ceil(1.67) = 2, so the bars are 4 wide and 10 long.
-                    int iAppServDist = (int)Math.Ceiling(radius / 3.0f);
+                    int iHalfBarWidth = (int)Math.Ceiling(radius / 3.0f);
                     PointF[] aptPlus ={
-                                    new PointF(x - (float)radius, y + (float)iAppServDist),
-                                    new PointF(x - (float)iAppServDist, y + (float)iAppServDist),
-                                    new PointF(x - (float)iAppServDist, y + (float)radius),
-                                    new PointF(x + (float)iAppServDist, y + (float)radius),
-                                    new PointF(x + (float)iAppServDist, y + (float)iAppServDist),
-                                    new PointF(x + (float)radius, y + (float)iAppServDist),
-                                    new PointF(x + (float)radius, y - (float)iAppServDist),
-                                    new PointF(x + (float)iAppServDist, y - (float)iAppServDist),
-                                    new PointF(x + (float)iAppServDist, y - (float)radius),
-                                    new PointF(x - (float)iAppServDist, y - (float)radius),
-                                    new PointF(x - (float)iAppServDist, y - (float)iAppServDist),
-                                    new PointF(x - (float)radius, y - (float)iAppServDist)};
+                                    new PointF(x - radius, y + iHalfBarWidth),
+                                    new PointF(x - iHalfBarWidth, y + iHalfBarWidth),
+                                    new PointF(x - iHalfBarWidth, y + radius),
+                                    new PointF(x + iHalfBarWidth, y + radius),
+                                    new PointF(x + iHalfBarWidth, y + iHalfBarWidth),
+                                    new PointF(x + radius, y + iHalfBarWidth),
+                                    new PointF(x + radius, y - iHalfBarWidth),
+                                    new PointF(x + iHalfBarWidth, y - iHalfBarWidth),
+                                    new PointF(x + iHalfBarWidth, y - radius),
+                                    new PointF(x - iHalfBarWidth, y - radius),
+                                    new PointF(x - iHalfBarWidth, y - iHalfBarWidth),
+                                    new PointF(x - radius, y - iHalfBarWidth)};
                     dc.FillPolygon(drawBrush, aptPlus);
                     dc.DrawPolygon(drawPen, aptPlus);
                     break;
