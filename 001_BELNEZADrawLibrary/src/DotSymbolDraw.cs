@@ -416,14 +416,14 @@ namespace BELNEZA.DrawLibrary
                     // Pentagon vertices lie every 72° from the top on a circle of radius r. The
                     // 144° vertices use sin36°/cos36° and the 72° ones use sin72°/cos72°. Example:
                     // radius 5 gives (±4.76, -1.55) and (±2.94, +4.05).
-                    double param1_sin = Math.Sin(36 * Math.PI / 180);
-                    double param1_cos = Math.Cos(36 * Math.PI / 180);
-                    double param2_sin = Math.Sin(36 * Math.PI / 180 * 2);
-                    double param2_cos = Math.Cos(36 * Math.PI / 180 * 2);
-                    float px_1 =(float) (radius * param1_sin);
-                    float py_1 = (float)(radius * param1_cos);
-                    float px_2 = (float)(radius * param2_sin);
-                    float py_2 = (float)(radius * param2_cos);
+                    double sin36 = Math.Sin(36 * Math.PI / 180);
+                    double cos36 = Math.Cos(36 * Math.PI / 180);
+                    double sin72 = Math.Sin(36 * Math.PI / 180 * 2);
+                    double cos72 = Math.Cos(36 * Math.PI / 180 * 2);
+                    float px_1 =(float) (radius * sin36);
+                    float py_1 = (float)(radius * cos36);
+                    float px_2 = (float)(radius * sin72);
+                    float py_2 = (float)(radius * cos72);
                     PointF[] aptPentagon ={ new PointF(x,y-radius),
                                     new PointF(x+px_2,y-py_2),
                                     new PointF(x+px_1,y+py_1),
