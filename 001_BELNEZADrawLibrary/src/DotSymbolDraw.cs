@@ -762,12 +762,12 @@ namespace BELNEZA.DrawLibrary
                 string depthString = itemElement.Attributes["Depth"].InnerText;
                 double depth = 0;
                 double.TryParse(depthString, out depth);
-                string colorString = itemElement.Attributes["DotSymbol"].InnerText;
+                string symbolString = itemElement.Attributes["DotSymbol"].InnerText;
                 DotSymbol dotSymbol= DotSymbol.Circle;
 
                 // Accepts member names (case-sensitive) or numbers. On failure TryParse sets
                 // dotSymbol to 0, replacing the Circle set above, and 0 matches no case in Draw2D.
-                Enum.TryParse<DotSymbol>(colorString, out dotSymbol);
+                Enum.TryParse<DotSymbol>(symbolString, out dotSymbol);
                 SymbolList.Add(dotSymbol);
                 // Every item goes into SymbolList, but for a repeated KeyName only the first
                 // mapping is kept.
