@@ -137,13 +137,13 @@ namespace BELNEZA.DecisionTree
 
             foreach (var p in m_relatingFactorMap)
             {
-                XmlElement constanSetElement = xmlDoc.CreateElement("RelatingFactor");
-                XmlAttribute constanNameAttr = xmlDoc.CreateAttribute("factor_name");
-                constanNameAttr.InnerText = p.Key;
-                constanSetElement.Attributes.Append(constanNameAttr);
-                constanSetElement.InnerText = p.Value;
+                XmlElement factorElement = xmlDoc.CreateElement("RelatingFactor");
+                XmlAttribute factorNameAttr = xmlDoc.CreateAttribute("factor_name");
+                factorNameAttr.InnerText = p.Key;
+                factorElement.Attributes.Append(factorNameAttr);
+                factorElement.InnerText = p.Value;
 
-                element.AppendChild(constanSetElement);
+                element.AppendChild(factorElement);
             }
 
             foreach (var p in m_relatingConstanMap)
