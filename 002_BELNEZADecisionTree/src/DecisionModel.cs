@@ -95,9 +95,9 @@ namespace BELNEZA.DecisionTree
             System.Xml.XmlElement decisionModelElement = xmlDoc.CreateElement("DecisionModel");
 
             // Only start_node is written; the model name is not saved or read back.
-            XmlAttribute nameAttr = xmlDoc.CreateAttribute("start_node");
-            nameAttr.InnerText = m_startNodeName;
-            decisionModelElement.Attributes.Append(nameAttr);
+            XmlAttribute startNodeAttr = xmlDoc.CreateAttribute("start_node");
+            startNodeAttr.InnerText = m_startNodeName;
+            decisionModelElement.Attributes.Append(startNodeAttr);
 
             foreach (KeyValuePair<string, DecisonNode> p in m_nodeList)
             {

@@ -96,9 +96,9 @@ namespace BELNEZA.DecisionTree
         {
             System.Xml.XmlElement factorSetElement = xmlDoc.CreateElement("FactorSet");
 
-            XmlAttribute nameAttr = xmlDoc.CreateAttribute("according_as_data_item");
-            nameAttr.InnerText = m_accordingAsDataItem;
-            factorSetElement.Attributes.Append(nameAttr);
+            XmlAttribute accordingAsDataItemAttr = xmlDoc.CreateAttribute("according_as_data_item");
+            accordingAsDataItemAttr.InnerText = m_accordingAsDataItem;
+            factorSetElement.Attributes.Append(accordingAsDataItemAttr);
 
             foreach (KeyValuePair<string, BaseFactor> p in m_factorSet)
             {
