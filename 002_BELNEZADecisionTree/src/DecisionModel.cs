@@ -103,8 +103,7 @@ namespace BELNEZA.DecisionTree
             {
                 if (null != p.Value)
                 {
-                    var t = p.Value.CreateNode(xmlDoc);
-                    decisionModelElement.AppendChild(t);
+                    decisionModelElement.AppendChild(p.Value.CreateNode(xmlDoc));
                 }
             }
             return decisionModelElement;

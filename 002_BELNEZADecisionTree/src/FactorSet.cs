@@ -104,8 +104,7 @@ namespace BELNEZA.DecisionTree
             {
                 if (null != p.Value)
                 {
-                    var t = p.Value.CreateNode(xmlDoc);
-                    factorSetElement.AppendChild(t);
+                    factorSetElement.AppendChild(p.Value.CreateNode(xmlDoc));
                 }
             }
             return factorSetElement;

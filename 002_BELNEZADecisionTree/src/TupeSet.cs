@@ -85,8 +85,7 @@ namespace BELNEZA.DecisionTree
             List<XmlNode> nodeList = new List<XmlNode>();
             foreach (var line in m_lines)
             {
-                XmlNode node = line.CreateNode(xmlDoc);
-                nodeList.Add(node);
+                nodeList.Add(line.CreateNode(xmlDoc));
             }
             return nodeList;
         }
