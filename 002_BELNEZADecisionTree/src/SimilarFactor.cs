@@ -105,7 +105,7 @@ namespace BELNEZA.DecisionTree
         protected override bool InitConstant(Dictionary<string, string> constantMap)
         {
             double val = 0.0f;
-            double aveMap = 0.0f;
+            double sum = 0.0f;
             m_constantMap.Clear();
 
             foreach (var t in constantMap)
@@ -117,17 +117,17 @@ namespace BELNEZA.DecisionTree
                     return false;
                 }
                 m_constantMap.Add(t.Key, val);
-                aveMap += val;
+                sum += val;
             }
             // An empty constant set gives 0/0, which is NaN for the mean and the variance.
-            m_aveSample = aveMap / constantMap.Count;
+            m_aveSample = sum / constantMap.Count;
 
-            aveMap = 0.0f;
+            sum = 0.0f;
             foreach (var t in m_constantMap)
             {
-                aveMap += Math.Pow((t.Value - m_aveSample), 2);
+                sum += Math.Pow((t.Value - m_aveSample), 2);
             }
-            m_varSample = aveMap / m_constantMap.Count;
+            m_varSample = sum / m_constantMap.Count;
 
             return true;
         }
